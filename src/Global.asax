@@ -1,0 +1,1 @@
+<%@ Application Inherits="UI.Global" Language="C#" %>
