@@ -26,7 +26,7 @@ insert into tsbExch (tsbExchNo, tsbYear, tsbPlanCode, tsbOutlayCode, dptCode, ts
         [Theory]
         [InlineData("txttsbPayeeName=", "E1 E2 E3 E4")]
         [InlineData("ddlcodDepartName=D2", "E2 E3")]
-        [InlineData("txtDateEnd=05/31", "E1 E2 E3")]
+        [InlineData("txtDateEnd={Y}/05/31", "E1 E2 E3")]
         [InlineData("ddltsbIsAudit=N", "E2")]
         [InlineData("ddltsbPlanCode=5101", "E1 E3 E4")]
         [InlineData("ddlOutlayCode=42", "E2")]
@@ -36,7 +36,7 @@ insert into tsbExch (tsbExchNo, tsbYear, tsbPlanCode, tsbOutlayCode, dptCode, ts
         {
             Site.Data(Vouchers);
             var sheet = Site.Export("tsbReports/Web/FrmtsbReport15", "tsbReportF15.xls",
-                Dates.Concat(new[] { filter.Replace("=05/31", "=" + Site.Year + "/05/31") }).ToArray());
+                Dates.Concat(new[] { filter.Replace("{Y}", Site.Year.ToString()) }).ToArray());
             Assert.Equal(expected, string.Join(" ", sheet.Column("動支編號")));
             Assert.Equal(Site.Year.ToString(), sheet.Cell(1, "年度"));
         }
