@@ -44,7 +44,7 @@ insert into tsbApply (tsbYear, tsbApplyNo, tsbApplySeq, tsbPlanCode, tsbOutlayCo
         public void Report07FWithNoRowsAlerts()
         {
             Site.Data(Site.Codes);
-            var response = Site.Post("tsbReportsF/Web/FrmReport07F", "btnExport", "ddlExportType=1");
+            var response = Site.Post("tsbReportsF/Web/FrmReport07F", "ddlExportType=1");
 
             Assert.Equal("text/html", response.Content.Headers.ContentType.MediaType);
             Assert.Contains("alert(\"無資料可匯出。\")", response.Content.ReadAsStringAsync().Result);

@@ -52,17 +52,16 @@ insert into tsbCity values ('01','臺北市'),('02','新北市');";
 
         /// <summary>
         /// Opens the page as a user, then posts its form back with the fields ("name=value", a
-        /// later one replacing an earlier one) and the button, if any.
+        /// later one replacing an earlier one) and the export button.
         /// </summary>
-        public static HttpResponseMessage Post(string page, string button, params string[] fields)
+        public static HttpResponseMessage Post(string page, params string[] fields)
         {
             string html = Client.GetStringAsync(Url(page)).Result;
             var form = Regex.Matches(html, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\"").Cast<Match>()
                 .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
             foreach (string field in fields)
                 form[field.Split('=')[0]] = field.Substring(field.IndexOf('=') + 1);
-            if (button != null)
-                form[button] = "匯出";
+            form["btnExport"] = "匯出";
             return Client.PostAsync(Url(page), new FormUrlEncodedContent(form)).Result;
         }
 
@@ -71,7 +70,7 @@ insert into tsbCity values ('01','臺北市'),('02','新北市');";
         /// </summary>
         public static ISheet Export(string page, string fileName, params string[] fields)
         {
-            var response = Post(page, "btnExport", fields);
+            var response = Post(page, fields);
             Assert.Equal("attachment; filename=" + fileName, response.Content.Headers.GetValues("Content-Disposition").Single());
             return new HSSFWorkbook(response.Content.ReadAsStreamAsync().Result).GetSheetAt(0);
         }
