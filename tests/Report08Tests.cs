@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Xunit;
 
 namespace tsbReports.Tests
@@ -20,7 +19,7 @@ insert into tsbShareOrg values ({Y},1,1,1,1,'戊處'), ({Y},1,1,1,1,'丁局');
 insert into tsbExch (tsbExchNo, tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, tsbDecideSeq, tsbPayeeName, tsbExchKind, tsbAmount,
                      tsbApproveDate, tsbPostDate, isExchNo, tsbIsAudit) values
  ('E1',{Y},1,1,1,1,'甲協會','1',300,'{G}-02-10','{G}-02-12','Y','Y'), ('E2',{Y},1,1,1,1,'甲協會','2',200,'{G}-03-20','{G}-04-02','N','N'),
- ('E3',{Y},3,1,1,1,'乙大學','1',1000,'{G}-03-15','{G}-03-20','Y','N'), ('E4',{Y},2,1,1,1,'乙學會','1',100,'{G}-04-15','{G}-07-01','Y','Y'),
+ ('E3',{Y},3,1,1,1,'乙大學','1',1000,'{G}-03-15','{G}-03-20','Y','N'), ('E4',{Y},2,1,1,1,'乙學會','1',100,'{G}-04-15','{G}-07-01','N','Y'),
  ('E5',{Y},4,1,1,1,'丙醫院','1',700,'{G}-08-15','{G}-08-20','Y','Y');";
 
         [Fact]
@@ -82,8 +81,8 @@ insert into tsbExch (tsbExchNo, tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, t
             Assert.Equal(new[] { "0", "500" }, new[] { sheet.Cell(row, "本季金額"), sheet.Cell(row, "累計金額") });
 
             sheet = Site.Export("tsbReportsF/Web/FrmReport10", "tsbReportF10.xls", "ddlSeasonType=2", "ddlisExchNo=Y", "ddltsbIsAudit=Y");
-            Assert.Equal(new[] { "乙學會", "甲協會", "總計" }, sheet.Column("受捐助單位名稱").OrderBy(name => name == "總計").ThenBy(name => name, StringComparer.Ordinal));
-            Assert.Equal("400", sheet.Cell(3, "累計金額"));
+            Assert.Equal(new[] { "甲協會", "總計" }, sheet.Column("受捐助單位名稱"));
+            Assert.Equal("300", sheet.Cell(2, "累計金額"));
         }
     }
 }

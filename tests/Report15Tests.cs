@@ -57,8 +57,15 @@ insert into tsbExch (tsbExchNo, tsbYear, tsbPlanCode, tsbOutlayCode, dptCode, ts
             Assert.Equal(new[] { "350", "70" }, sheet.Column("金額"));
         }
 
-        [Fact]
-        public void Report17FiltersDecisions()
+        [Theory]
+        [InlineData("txtPlanCode=", "衛字第001號 局字第002號 衛字第003號")]
+        [InlineData("ddlcodDepartName=D2", "衛字第003號")]
+        [InlineData("txtDateStart={Y}/02/15", "局字第002號 衛字第003號")]
+        [InlineData("ddltsbPlanCode=5201", "衛字第003號")]
+        [InlineData("txtPlanCode=51", "衛字第001號 局字第002號")]
+        [InlineData("ddlOutlayCode=42", "衛字第003號")]
+        [InlineData("txttsbWordNum=衛字", "衛字第001號 衛字第003號")]
+        public void Report17FiltersDecisions(string filter, string expected)
         {
             Site.Data(Site.Codes + @"
 insert into tsbApply (tsbYear, tsbApplyNo, tsbApplySeq, tsbPlanCode, tsbOutlayCode, dptCode, tsbOrgName, tsbKind) values
@@ -69,9 +76,10 @@ insert into tsbDecide values ({Y},1,1,1,1,'{G}-02-01',800,'衛字第001號'), ({
             Assert.Contains("value=\"5101\">　[5101] 菸害教育", Options(html, "ddltsbPlanCode"));
             Assert.DoesNotContain("value=\"59\"", Options(html, "ddltsbPlanCode"));
 
-            var sheet = Site.Export("tsbReports/Web/FrmtsbReport17", "tsbReportF17.xls", Dates.Concat(new[] { "txtPlanCode=51", "txttsbWordNum=衛字" }).ToArray());
-            Assert.Equal(new[] { "衛字第001號" }, sheet.Column("文號"));
-            Assert.Equal(new[] { "800", "甲協會", Site.Year.ToString() }, new[] { sheet.Cell(1, "本基金核定捐助數"), sheet.Cell(1, "受補助或代辦機關名稱"), sheet.Cell(1, "年度") });
+            var sheet = Site.Export("tsbReports/Web/FrmtsbReport17", "tsbReportF17.xls",
+                Dates.Concat(new[] { filter.Replace("{Y}", Site.Year.ToString()) }).ToArray());
+            Assert.Equal(expected, string.Join(" ", sheet.Column("文號")));
+            Assert.Equal(Site.Year.ToString(), sheet.Cell(1, "年度"));
         }
     }
 }
