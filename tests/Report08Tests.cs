@@ -20,7 +20,7 @@ insert into tsbExch (tsbExchNo, tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, t
                      tsbApproveDate, tsbPostDate, isExchNo, tsbIsAudit) values
  ('E1',{Y},1,1,1,1,'甲協會','1',300,'{G}-02-10','{G}-02-12','Y','Y'), ('E2',{Y},1,1,1,1,'甲協會','2',200,'{G}-03-20','{G}-04-02','N','N'),
  ('E3',{Y},3,1,1,1,'乙大學','1',1000,'{G}-03-15','{G}-03-20','Y','N'), ('E4',{Y},2,1,1,1,'乙學會','1',100,'{G}-04-15','{G}-07-01','N','Y'),
- ('E5',{Y},4,1,1,1,'丙醫院','1',700,'{G}-08-15','{G}-08-20','Y','Y');";
+ ('E5',{Y},4,1,1,1,'丙醫院','1',700,'{G}-02-15','{G}-02-16','Y','Y'), ('E6',{Y},null,null,null,null,'印刷廠','1',50,'{G}-02-20','{G}-02-21','Y','Y');";
 
         [Fact]
         public void Report08SumsByPlanAndCity()

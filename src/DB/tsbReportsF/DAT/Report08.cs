@@ -10,7 +10,7 @@ namespace DB.tsbReportsF.DAT
     public class Report08
     {
         /// <summary>
-        /// Per 業務計畫, 分支計畫 and 縣市別, the cases that have vouchers between fromDate and toDate
+        /// Per 業務計畫, 分支計畫 and 縣市別, the grant (A) cases that have vouchers between fromDate and toDate
         /// by search["ReportType"] ("1" 核准日期, "2" 過帳日期), with those vouchers' sums.
         /// </summary>
         public DataTable SelectData(Dictionary<string, string> search, int year, DateTime fromDate, DateTime toDate)
@@ -29,7 +29,7 @@ join (select tsbYear, tsbApplyNo, tsbApplySeq,
       group by tsbYear, tsbApplyNo, tsbApplySeq) e using (tsbYear, tsbApplyNo, tsbApplySeq)
 join tsbPlanTree t on t.codCodeVer = a.tsbYear and t.plnPlanCode = a.tsbPlanCode
 join tsbCity c on c.tsbCityCode = a.tsbCityCode
-where a.tsbYear = @year
+where a.tsbYear = @year and a.tsbKind = 'A'
 group by t.bizCode, t.bizName, t.plnPlanCode, t.plnPlanName, c.tsbCityCode, c.tsbCityName
 order by t.bizCode, t.plnPlanCode, c.tsbCityCode",
                 "year", year, "reportType", DBHelper.Value(search, "ReportType"), "fromDate", fromDate, "toDate", toDate);

@@ -8,7 +8,7 @@ namespace DB.tsbReportsF.DAT
     public class Report10
     {
         /// <summary>
-        /// Per recipient, paid (by 核准日期) from startMonth to endMonth and from January to endMonth;
+        /// Per recipient of a grant (A) case, paid (by 核准日期) from startMonth to endMonth and from January to endMonth;
         /// isExchNo and tsbIsAudit filter when not empty.
         /// </summary>
         public DataTable SelectData(int year, int startMonth, int endMonth, string isExchNo, string tsbIsAudit)
@@ -17,8 +17,8 @@ namespace DB.tsbReportsF.DAT
 select tsbPayeeName as ""受捐助單位名稱"",
        sum(case when tsbApproveDate >= make_date(@year + 1911, @startMonth, 1) then tsbAmount else 0 end) as ""本季金額"",
        sum(tsbAmount) as ""累計金額""
-from tsbExch
-where tsbYear = @year and tsbApproveDate >= make_date(@year + 1911, 1, 1)
+from tsbExch join tsbApply a using (tsbYear, tsbApplyNo, tsbApplySeq)
+where tsbYear = @year and a.tsbKind = 'A' and tsbApproveDate >= make_date(@year + 1911, 1, 1)
   and tsbApproveDate < make_date(@year + 1911, @endMonth, 1) + interval '1 month'
   and (@isExchNo = '' or isExchNo = @isExchNo) and (@tsbIsAudit = '' or tsbIsAudit = @tsbIsAudit)
 group by tsbPayeeName
