@@ -19,7 +19,8 @@ insert into tsbExch (tsbExchNo, tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, t
  ('E4',{Y},1,1,1,1,100,'{G}-04-05','V4','Y'), ('E5',{Y},1,1,1,1,100,'{G}-05-05','V5','Y');";
 
         private const string Estimates = @"
-insert into tsbEstimate (tsbYear, tsbEstimateType, tsbPlanCode, dptCode, tsbVoucherDate, tsbPassMonth, tsbEstimateAmount, tsbPrepayAmount,
+insert into tsbExch (tsbExchNo, tsbYear, tsbApproveDate) values ('X3',{Y},'{G}-03-10'), ('X6',{Y},'{G}-06-20'), ('X7',{Y},'{G}-07-02');
+insert into tsbEstimate (tsbYear, tsbEstimateType, tsbPlanCode, dptCode, tsbVoucherDate, tsbExchNo, tsbPassMonth, tsbEstimateAmount, tsbPrepayAmount,
                          tsbPrepayOffAmount, tsbPrepayReturnAmount, tsbPayableAmount, tsbPayAmount, tsbOverAmount) values ";
 
         [Fact]
@@ -63,9 +64,9 @@ insert into tsbEstimate (tsbYear, tsbEstimateType, tsbPlanCode, dptCode, tsbVouc
         public void Report13SumsTheCutOffPerDepartment()
         {
             Site.Data(Site.Codes + Estimates + @"
- ({Y},'0','510101','D1','{G}-03-31',3,500,200,100,20,300,250,10), ({Y},'0','510102','D1','{G}-04-30',4,100,0,0,0,100,0,0),
- ({Y},'0','520101','D2','{G}-05-31',7,900,0,0,0,900,100,0), ({Y},'0','520101','D2','{G}-09-30',9,50,0,0,0,50,0,0),
- ({Y},'1','520101','D2','{G}-03-31',3,70,0,0,0,70,0,0);");
+ ({Y},'0','510101','D1','{G}-03-31','X3',3,500,200,100,20,300,250,10), ({Y},'0','510102','D1','{G}-04-30','X3',4,100,0,0,0,100,0,0),
+ ({Y},'0','520101','D2','{G}-07-05','X6',7,900,0,0,0,900,100,0), ({Y},'0','520101','D2','{G}-06-30','X7',9,50,0,0,0,50,0,0),
+ ({Y},'1','520101','D2','{G}-03-31','X3',3,70,0,0,0,70,0,0);");
             var sheet = Site.Export("tsbReportsF/Web/FrmReport13", "tsbReportF13.xls", "ddlEstimateType=0", "ddlReportType=1");
 
             Assert.Equal(new[] { "企劃組", "衛教組" }, sheet.Column("組室別"));
@@ -82,8 +83,8 @@ insert into tsbEstimate (tsbYear, tsbEstimateType, tsbPlanCode, dptCode, tsbVouc
         {
             Site.Data(Site.Codes + @"
 insert into codPlanCode values ({Y},'5102','共同業務',2,'51'),({Y},'510201','行政管理',3,'5102');" + Estimates + @"
- ({Y},'1','510101','D1','{G}-03-31',3,500,200,100,20,300,250,10), ({Y},'1','510201','D2','{G}-09-30',9,300,0,0,0,300,100,0),
- ({Y},'1','520101','D1','{G}-08-01',8,900,0,0,0,900,0,0), ({Y},'0','510101','D1','{G}-03-31',3,77,0,0,0,77,0,0);");
+ ({Y},'1','510101','D1','{G}-03-31','X3',3,500,200,100,20,300,250,10), ({Y},'1','510201','D2','{G}-09-30','X3',9,300,0,0,0,300,100,0),
+ ({Y},'1','520101','D1','{G}-08-01','X3',8,900,0,0,0,900,0,0), ({Y},'0','510101','D1','{G}-03-31','X3',3,77,0,0,0,77,0,0);");
             var sheet = Site.Export("tsbReportsF/Web/FrmReport14", "tsbReportF14.xls", "ddlEstimateType=1", "ddlReportType=1");
 
             Assert.Equal(new[] { "菸害防制及衛生保健基金合計", "菸害防制計畫", "共同業務", "行政管理", "衛教組", "菸害教育", "戒菸教育", "企劃組",
@@ -101,7 +102,7 @@ insert into codPlanCode values ({Y},'5102','共同業務',2,'51'),({Y},'510201',
         {
             Site.Data(Site.Codes + @"
 insert into codPlanCode values ({Y},'5102','共同業務',2,'51'),({Y},'510201','行政管理',3,'5102'),({Y},'5202','共同業務',2,'52'),({Y},'520201','行政管理',3,'5202');"
-                + Estimates + "({Y},'0','510201','D1','{G}-03-31',3,100,0,0,0,100,0,0), ({Y},'0','520201','D1','{G}-03-31',3,200,0,0,0,200,0,0);");
+                + Estimates + "({Y},'0','510201','D1','{G}-03-31','X3',3,100,0,0,0,100,0,0), ({Y},'0','520201','D1','{G}-03-31','X3',3,200,0,0,0,200,0,0);");
             var sheet = Site.Export("tsbReportsF/Web/FrmReport14", "tsbReportF14.xls", "ddlEstimateType=0", "ddlReportType=1");
 
             var rows = sheet.Column("組室別");

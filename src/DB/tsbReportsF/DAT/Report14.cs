@@ -9,8 +9,8 @@ namespace DB.tsbReportsF.DAT
     public class Report14
     {
         /// <summary>
-        /// The estimated payables of a cut-off up to a pass month: by reportType 1 the month of
-        /// 傳票日期, by 2 the month they were posted. Shared with Report13.
+        /// The estimated payables of a cut-off up to a pass month: by reportType 1 the month their
+        /// voucher (tsbExchNo) was approved, by 2 the month they were posted. Shared with Report13.
         /// </summary>
         internal const string Sql = @"
 select t.bizName as ""業務計畫名稱"", t.workName as ""工作計畫名稱"", t.plnPlanName as ""子計畫名稱"", d.dptName as ""組室別"",
@@ -26,8 +26,9 @@ select t.bizName as ""業務計畫名稱"", t.workName as ""工作計畫名稱""
 from tsbEstimate e join tsbPlanTree t on t.codCodeVer = e.tsbYear and t.plnPlanCode = e.tsbPlanCode
 left join codDepartName d on d.dptCode = e.dptCode
 left join codOutlayCode o on o.codCodeVer = e.tsbYear and o.oulOutlayCode = e.tsbOutlayCode
+left join tsbExch x on x.tsbExchNo = e.tsbExchNo
 where e.tsbYear = @year and e.tsbEstimateType = @estimateType
-  and (case when @reportType = 2 then e.tsbPassMonth else extract(month from e.tsbVoucherDate) end) <= @passMonth";
+  and (case when @reportType = 2 then e.tsbPassMonth else extract(month from x.tsbApproveDate) end) <= @passMonth";
 
         /// <summary>
         /// One row per estimated payable, sorted by 業務計畫名稱, 工作計畫名稱, 子計畫名稱.
