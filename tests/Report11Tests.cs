@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -95,6 +96,7 @@ insert into codPlanCode values ({Y},'5102','共同業務',2,'51'),({Y},'510201',
 
             string page = Site.Client.GetStringAsync(Site.Url("tsbReportsF/Web/FrmReport14") + "?selectedIndex=1").Result;
             Assert.Matches("<option selected=\"selected\" value=\"1\">12 月 31 日", page);
+            Assert.True(new HttpClient().GetAsync(Site.Url("tsbReportsF/Web/FrmReport14") + "?selectedIndex=1").Result.IsSuccessStatusCode);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -73,6 +74,7 @@ insert into tsbApply (tsbYear, tsbApplyNo, tsbApplySeq, tsbPlanCode, tsbOutlayCo
 insert into tsbDecide values ({Y},1,1,1,1,'{G}-02-01',800,'衛字第001號'), ({Y},1,1,2,1,'{G}-03-01',200,'局字第002號'),
  ({Y},2,1,1,1,'{G}-03-01',2500,'衛字第003號');");
             string html = Site.Client.GetStringAsync(Site.Url("tsbReports/Web/FrmtsbReport17")).Result;
+            Assert.True(new HttpClient().GetAsync(Site.Url("tsbReports/Web/FrmtsbReport17") + "?selectedIndex=1").Result.IsSuccessStatusCode);
             Assert.Contains("value=\"5101\">　[5101] 菸害教育", Options(html, "ddltsbPlanCode"));
             Assert.DoesNotContain("value=\"59\"", Options(html, "ddltsbPlanCode"));
 

@@ -47,11 +47,11 @@ namespace tsbReports.Tests
         {
             var sums = new List<double> { 1, 2 };
             Assert.Same(sums, new ReportFun().Sum_Data(sums, new List<string> { "3", "x" }));
-            Assert.Equal(new double[] { 4, 2 }, sums.GetRange(0, 2));
+            Assert.Equal(new double[] { 4, 2 }, sums);
 
             var counts = new List<int> { 1, 2 };
             new ReportFun1().Sum_Data(counts, new List<string> { "3.9", "4" });
-            Assert.Equal(new[] { 4, 6 }, counts.GetRange(0, 2));
+            Assert.Equal(new[] { 4, 6 }, counts);
         }
 
         [Fact]

@@ -75,7 +75,6 @@ namespace UI.tsbReportsF.Web
 
             for (int i = 0; i <= Data.Count - 1; i++)
             {
-                NData.Add(0);
                 NData[i] = Orgin[i];
                 // Each text value is parsed with atof and added at the same index. For example,
                 // [1, 2] plus ["3", "4"] gives [4, 6].

@@ -79,7 +79,6 @@ namespace UI.tsbReportsF.Web
 
             for (int i = 0; i <= Data.Count - 1; i++)
             {
-                NData.Add(0);
                 NData[i] = Orgin[i];
                     // Each value is parsed with atoi and added at the same index. For example, [1,
                     // 2] plus ["3", "4"] gives [4, 6].

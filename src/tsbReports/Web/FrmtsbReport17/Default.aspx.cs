@@ -77,8 +77,8 @@ namespace UI.tsbReports.Web.FrmtsbReport17
             BindControlsData();
 
             // A postback or a paging link (selectedIndex in the query) restores the saved search.
-            // A plain first visit instead reads the controls' default values into the session.
-            if (IsPostBack || Request.Url.Query.IndexOf("selectedIndex") > -1)
+            // A plain first visit, or a session with no saved search, reads the controls into it.
+            if (SearchValue != null && (IsPostBack || Request.Url.Query.IndexOf("selectedIndex") > -1))
             {
                 //重新查詢
                 BindSearchData();

@@ -249,14 +249,14 @@ namespace UI.tsbReportsF.Web.FrmReport09
                 dr1["本季"] = Data.Rows[i]["本季"].ToString();
                 dr1["截至本季累計撥款數"] = Data.Rows[i]["截至本季累計撥款數"].ToString();
 
-                // Amounts are parsed as text. StrFun.atoi and atof decide what an empty or
-                // non-numeric cell counts as.
-                src[0] += StrFun.atoi(Data.Rows[i]["本基金核定捐助數"].ToString());
-                src[1] += StrFun.atoi(Data.Rows[i]["計畫案他機關捐助數"].ToString());
-                src[2] += StrFun.atoi(Data.Rows[i]["計畫案團體自付數"].ToString());
-                src[3] += StrFun.atoi(Data.Rows[i]["合計"].ToString());
-                src[4] += StrFun.atoi(Data.Rows[i]["本季"].ToString());
-                src[5] += StrFun.atoi(Data.Rows[i]["截至本季累計撥款數"].ToString());
+                // Amounts are parsed as text. StrFun.atof decides what an empty or non-numeric
+                // cell counts as.
+                src[0] += StrFun.atof(Data.Rows[i]["本基金核定捐助數"].ToString());
+                src[1] += StrFun.atof(Data.Rows[i]["計畫案他機關捐助數"].ToString());
+                src[2] += StrFun.atof(Data.Rows[i]["計畫案團體自付數"].ToString());
+                src[3] += StrFun.atof(Data.Rows[i]["合計"].ToString());
+                src[4] += StrFun.atof(Data.Rows[i]["本季"].ToString());
+                src[5] += StrFun.atof(Data.Rows[i]["截至本季累計撥款數"].ToString());
                 src[6] += StrFun.atof(Data.Rows[i]["預算數"].ToString());
 
                 src1[0] += StrFun.atof(Data.Rows[i]["本基金核定捐助數"].ToString());

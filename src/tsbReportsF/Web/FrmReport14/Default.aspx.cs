@@ -47,8 +47,8 @@ namespace UI.tsbReportsF.Web.FrmReport14
             
             // Uses the non-short-circuit |, so the query-string check runs even on postback. A
             // postback or a paging link carrying selectedIndex restores the saved filters into the
-            // panel; a fresh visit reads the panel's defaults and saves them instead.
-            if (IsPostBack | Request.Url.Query.IndexOf("selectedIndex") > -1)
+            // panel; a fresh visit, or a session with no saved filters, reads the panel and saves it.
+            if (SearchValue != null && (IsPostBack | Request.Url.Query.IndexOf("selectedIndex") > -1))
             {
                 BindSearchData();
             }
