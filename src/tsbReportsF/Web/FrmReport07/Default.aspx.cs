@@ -33,7 +33,7 @@ namespace UI.tsbReportsF.Web.FrmReport07
 
             type = ddlExportType.SelectedItem.Value;
             Report07 work = new Report07();
-            DataTable result = work.SelectData((int)DefYear, type);
+            DataTable result = work.SelectData(DefYear, type);
 
             // The fixed sample-agency row always sits at index 0 and is the only row that gets the
             // year.

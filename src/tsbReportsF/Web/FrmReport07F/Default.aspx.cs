@@ -97,7 +97,7 @@ namespace UI.tsbReportsF.Web.FrmReport07F
             DataTable dt = new DataTable();
             Report07F work = new Report07F();
 
-            dt = work.SelectData(SearchValue, (int)this.DefYear, type);
+            dt = work.SelectData(SearchValue, this.DefYear, type);
 
             return dt;
         }

@@ -60,7 +60,7 @@ namespace UI.tsbReportsF.Web.FrmReport08
             var DAT = new Report08();
             // Always covers January of DefYear through the chosen month, so the report is
             // year-to-date.
-            var reportResult = DAT.SelectData(SearchValue, DefYear, DBConvert.MonthToDate(1, (int)DefYear, "1"), DBConvert.MonthToDate(m_month, (int)DefYear, "2"));
+            var reportResult = DAT.SelectData(SearchValue, DefYear, DBConvert.MonthToDate(1, DefYear, "1"), DBConvert.MonthToDate(m_month, DefYear, "2"));
             var year = DefYear.ToString();
             DataTable exportDT;
 

@@ -59,7 +59,7 @@ namespace UI.tsbReportsF.Web.FrmReport10
             PastMonth = SMonth + 2;
 
             DB.tsbReportsF.DAT.Report10 model = new Report10();
-            var dt = model.SelectData((int)DefYear, SMonth, PastMonth, isExchNo, tsbIsAudit);
+            var dt = model.SelectData(DefYear, SMonth, PastMonth, isExchNo, tsbIsAudit);
             string filename = "tsbReportF10";
 
             //增加季別欄位

@@ -16,7 +16,7 @@ namespace UI.tsbReportsF.Web.FrmReport11
             DataFunc.SetSearchValue(SearchValue, pnlSearch);
             var model = new Report11();
             //取出資料
-            var dt = model.SelectData(SearchValue, (int)DefYear);
+            var dt = model.SelectData(SearchValue, DefYear);
             var filename = "tsbReportF11";
             System.Data.DataTable titletable = GetRemark();
             //增加年度欄位

@@ -19,7 +19,7 @@ namespace UI.tsbReportsF.Web.FrmReport12
             // uses the values currently on screen.
             DataFunc.SetSearchValue(SearchValue, pnlSearch);
             //取出資料
-            var dt = model.SelectData(SearchValue, (int)DefYear);
+            var dt = model.SelectData(SearchValue, DefYear);
 
             //增加年度欄位
             var dtCol = new System.Data.DataColumn { ColumnName = "年度" };

@@ -51,7 +51,7 @@ namespace UI.tsbReportsF.Web.FrmReport13
 
             //取得資料庫數據
             var model = new DB.tsbReportsF.DAT.Report13();
-            dt = model.SelectData(SearchValue, (int)DefYear, EstimateType, ReportType);
+            dt = model.SelectData(SearchValue, DefYear, EstimateType, ReportType);
 
             dt.Columns.Add("日期");//A1
             // A blank row lets the date heading be written when the query returns nothing.
