@@ -42,8 +42,6 @@ namespace UI.tsbReportsF.Web.FrmReport07
             result.Rows.InsertAt(row, 0);
             string fileName = "tsbReport07CE";
 
-            System.Data.DataColumn column01 = new System.Data.DataColumn();
-            column01.ColumnName = "年度";
             // The column is added after the insert, so row 0 here is the sample row.
             result.Columns.Add("年度", typeof(int));
             result.Rows[0]["年度"] = DefYear;

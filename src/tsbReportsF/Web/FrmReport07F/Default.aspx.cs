@@ -67,8 +67,6 @@ namespace UI.tsbReportsF.Web.FrmReport07F
             DataTable dt = GetReport_Data(type);
             string fileName = "tsbReport07FC";
 
-            System.Data.DataColumn dc1 = new System.Data.DataColumn();
-            dc1.ColumnName = "年度";
             DataTable Export_dt = new DataTable();
             // The year is set on the first query row before Layoutdata. It ends up below the rows
             // Layoutdata inserts.

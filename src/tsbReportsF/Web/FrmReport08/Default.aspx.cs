@@ -111,7 +111,6 @@ namespace UI.tsbReportsF.Web.FrmReport08
             Item.ColumnName = "備註";
             Result.Columns.Add(Item);
             DataRow dr = Result.NewRow();
-            dr = Result.NewRow();
             dr["備註"] = "";
             Result.Rows.Add(dr);
             return Result;

@@ -67,7 +67,6 @@ namespace UI.tsbReportsF.Web.FrmReport11
             dt.Columns.Add(remark);
 
             var dr = dt.NewRow();
-            dr = dt.NewRow();
             dr["備註"] = "";
             dt.Rows.Add(dr);
 

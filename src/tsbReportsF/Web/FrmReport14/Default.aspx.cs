@@ -140,7 +140,7 @@ namespace UI.tsbReportsF.Web.FrmReport14
             DataTable model = GetReport_Data(Year, EstimateType, tmptsbExchPassMonth, ReportType);
             // The grouped layout replaces the raw query result entirely; only its columns are sent
             // to Excel.
-            dt = dt = Export_Report_Data(model);
+            dt = Export_Report_Data(model);
             // The year and prior-year columns are header cells for the template and are filled on
             // the first row only.
             dt.Columns.Add("年度");//A1
