@@ -113,7 +113,7 @@ namespace UI.tsbReportsF.Web.FrmReport07F
             List<string> b5_all = new List<string>();
 
             int n = 1;
-            int index_A = 0;
+            int index_B = 0;
             decimal A_Money = 0;
             decimal B_Money = 0;
 
@@ -136,10 +136,10 @@ namespace UI.tsbReportsF.Web.FrmReport07F
                     }
                     if (dr["區分"].ToString() == "B委辦")
                     {
-                        // index_A is the 1-based input position of the first level-1 B row, or 0
+                        // index_B is the 1-based input position of the first level-1 B row, or 0
                         // when there is none.
-                        if (index_A < 1)
-                            index_A = n;
+                        if (index_B < 1)
+                            index_B = n;
                         B_Money += DBConver.ToDecimal(dr["補助計畫金額"]);
                     }
 
@@ -224,10 +224,10 @@ namespace UI.tsbReportsF.Web.FrmReport07F
             }
             if (all5.Length > 0) sum_row5["業務計畫名稱"] = all5;
             if (B_Money > 0) sum_row5["補助計畫金額"] = B_Money;
-            // Because of that shift, index_A is where the first level-1 B row now sits, so the B
+            // Because of that shift, index_B is where the first level-1 B row now sits, so the B
             // summary goes right above it. Example: first B row is third in input, so n = 3 and it
-            // lands at index 3. With no B rows, index_A is 0 and the B row goes above the A row.
-            Export_dt.Rows.InsertAt(sum_row5, index_A);
+            // lands at index 3. With no B rows, index_B is 0 and the B row goes above the A row.
+            Export_dt.Rows.InsertAt(sum_row5, index_B);
 
             DataRow total_row = Export_dt.NewRow();
             total_row["業務計畫名稱"] = "總計";
